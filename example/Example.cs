@@ -48,6 +48,7 @@ public class Example
 	// Words: Fire2 or a key name (held), Horizontal=-1 (an axis), mouse=X,Y (the pointer).
 	public void Frame(string line)
 	{
+		Input.before = Input.held;
 		Input.held = new HashSet<string>();
 		Input.axes.Clear();
 		Input.mousePosition = Vector3.zero;

@@ -103,6 +103,12 @@ public class ThirdPersonController : MonoBehaviour
 	
 	public virtual void _F_Change_Camera()
 	{
+		_F_Reset_Camera();
+		_V_Camera_Active = _V_Camera_Active % 26 + 1;
+		Camera[] cameras = { Camera_01, Camera_02, Camera_03, Camera_04, Camera_05, Camera_06, Camera_07, Camera_08, Camera_09,
+			Camera_10, Camera_11, Camera_12, Camera_13, Camera_14, Camera_15, Camera_16, Camera_17, Camera_18,
+			Camera_19, Camera_20, Camera_21, Camera_22, Camera_23, Camera_24, Camera_25, Camera_26 };
+		cameras[_V_Camera_Active - 1].enabled = true;
 	}
 	
 	public virtual void _F_Display_Texture_IHM(int _x, int _W, int _y, int _H, Texture _GFX)
@@ -112,10 +118,14 @@ public class ThirdPersonController : MonoBehaviour
 	
 	public virtual void _F_Read_Key()
 	{
+		if (Input.GetKeyDown("c"))
+			_V_TimeOut_Camera = 1;
 	}
 	
 	public virtual void _F_Read_Key_Android()
 	{
+		if (Input.GetKeyDown("menu"))
+			_V_TimeOut_Camera = 1;
 	}
 	
 	public virtual void _F_Display_Button_Android()

@@ -164,12 +164,14 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		// Set by the host each frame: the buttons and keys held, the axes' raw values, the pointer.
-		public static HashSet<string> held = new HashSet<string>();
+		// Set by the host each frame: the buttons and keys held (and held before), the axes' raw values, the pointer.
+		public static HashSet<string> held = new HashSet<string>(), before = new HashSet<string>();
 		public static Dictionary<string, float> axes = new Dictionary<string, float>();
 		public static Vector3 mousePosition;
 		public static bool GetButton(string buttonName) => held.Contains(buttonName);
 		public static bool GetKey(string name) => held.Contains(name);
+		// Down on the first frame that it is held.
+		public static bool GetKeyDown(string name) => held.Contains(name) && !before.Contains(name);
 		public static float GetAxisRaw(string axisName) => axes.GetValueOrDefault(axisName);
 	}
 

@@ -58,6 +58,17 @@ public class ExampleTests
 	}
 
 	[Fact]
+	public void CKeyShowsTheNextSceneCameraAndSteeringBringsBackCamera00()
+	{
+		foreach (var (line, view) in new[] { ("c", 0), ("", 1), ("c", 1), ("c", 2), ("", 2), ("Fire2", 0) })
+		{
+			example.Frame(line);
+			Assert.Equal(view, Array.FindIndex(example.cameras, c => c.enabled));
+			Assert.Single(example.cameras, c => c.enabled);
+		}
+	}
+
+	[Fact]
 	public void EscapeQuits()
 	{
 		example.Frame("");
