@@ -180,8 +180,12 @@ public class ThirdPersonController : MonoBehaviour
 				speed = 4.0f;
 				moveDir = 2;
 			}
+			// The forward button counts as "Fire2" for this frame.
 			if (_New_X > 96 && _New_X < 128 && _New_Y < 144 && _New_Y > 80)
+			{
 				speed = 4.0f;
+				jump = true;
+			}
 		}
 		// Forward weight 15 against a side weight of up to 2 keeps motion mostly forward; the sum
 		// is normalized, so speed sets the length.
@@ -231,8 +235,8 @@ public class ThirdPersonController : MonoBehaviour
 		// Extra downward tilt from the forward/down vector (7, -3) pitches the camera at about 23
 		// degrees toward the target.
 		cameraTransform.rotation = rotation * Quaternion.LookRotation(eulerAngles);
-		// Without "Fire2", the position saved before Move is put back, so the character turns in
-		// place but does not travel.
+		// Without "Fire2" or the forward button, the position saved before Move is put back, so the
+		// character turns in place but does not travel.
 		if (!jump)
 		{
 			position.x = _V_Position_X;
@@ -278,5 +282,7 @@ public class ThirdPersonController : MonoBehaviour
 			GUI.DrawTexture(new Rect(0, 0, _Screen_Size_X, _Screen_Size_Y), _Texture_IHM_02, ScaleMode.StretchToFill, true, 0);
 		if (_V_TimeOut_IHM > 249)
 			GUI.DrawTexture(new Rect(_Screen_Size_X - 256 - 16, _Screen_Size_Y - 64 - 16, 256, 64), _Texture_IHM_01, ScaleMode.StretchToFill, true, 0);
+		if (Application.platform == RuntimePlatform.Android)
+			_F_Display_Button_Android();
 	}
 }

@@ -69,6 +69,28 @@ public class ExampleTests
 	}
 
 	[Fact]
+	public void AndroidButtonsAreDrawnAndTurnOrMove()
+	{
+		example = new Example(true);
+		try
+		{
+			example.Frame("mouse=400,300");
+			Assert.Equal(new[] { "IHM_02@0,0,800,600", "IHM_06@32,520,64,64", "IHM_07@128,520,64,64", "IHM_08@80,456,64,64" }, GUI.drawn);
+			Near(0, 1, 0, example.player.transform.position);
+			Assert.Equal(0, example.player.transform.eulerAngles.y);
+			example.Frame("mouse=60,40");
+			Near(0, 1, 0, example.player.transform.position);
+			Assert.InRange(example.player.transform.eulerAngles.y, 340, 359);
+			example.Frame("mouse=110,100");
+			Assert.InRange(example.player.transform.position.z, 0.07f, 0.09f);
+		}
+		finally
+		{
+			Application.platform = RuntimePlatform.LinuxPlayer;
+		}
+	}
+
+	[Fact]
 	public void EscapeQuits()
 	{
 		example.Frame("");
