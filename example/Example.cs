@@ -17,6 +17,7 @@ public class Example
 	{
 		Application.platform = android ? RuntimePlatform.Android : RuntimePlatform.LinuxPlayer;
 		Application.quit = false;
+		Input.held.Clear();
 		Screen.width = 800;
 		Screen.height = 600;
 		Time.deltaTime = 0.02f;
