@@ -1,6 +1,6 @@
 // A stand-in for the Unity engine, which is the scripts' host and is not rebuilt here. It holds only
-// what the scripts in src/ and the example call; the host (example/) sets the input, screen, time and
-// platform each frame, and reads what GUI drew and whether Quit was called.
+// what the scripts in src/ and the example call; the host (example/) sets the screen, time and platform,
+// sets the input each frame, and reads what GUI drew and whether Quit was called.
 using System;
 using System.Collections.Generic;
 using Numerics = System.Numerics;
