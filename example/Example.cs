@@ -18,6 +18,7 @@ public class Example
 		Application.platform = android ? RuntimePlatform.Android : RuntimePlatform.LinuxPlayer;
 		Application.quit = false;
 		Input.held.Clear();
+		Input.mousePosition = Vector3.zero;
 		Screen.width = 800;
 		Screen.height = 600;
 		Time.deltaTime = 0.02f;
@@ -46,18 +47,20 @@ public class Example
 		bubble.Start();
 	}
 
-	// Words: Fire2 or a key name (held), Horizontal=-1 (an axis), mouse=X,Y (the pointer).
+	// Words: Fire2 or a key name (held), Horizontal=-1 (an axis), mouse=X,Y (a touch; the pointer stays after it).
 	public void Frame(string line)
 	{
 		Input.before = Input.held;
 		Input.held = new HashSet<string>();
 		Input.axes.Clear();
-		Input.mousePosition = Vector3.zero;
 		foreach (var word in line.Split(' ', StringSplitOptions.RemoveEmptyEntries))
 		{
 			var parts = word.Split('=', ',');
 			if (parts[0] == "mouse")
+			{
 				Input.mousePosition = new Vector3(float.Parse(parts[1]), float.Parse(parts[2]), 0);
+				Input.held.Add("mouse 0");
+			}
 			else if (parts.Length > 1)
 				Input.axes[parts[0]] = float.Parse(parts[1]);
 			else

@@ -164,7 +164,8 @@ public class ThirdPersonController : MonoBehaviour
 			speed = 4.0f;
 		if (moveDir != 0)
 			speed = 4.0f;
-		if (Application.platform == RuntimePlatform.Android)
+		// The pointer keeps the last touch after the finger lifts, so the zones count only while it is down.
+		if (Application.platform == RuntimePlatform.Android && Input.GetMouseButton(0))
 		{
 			_New_X = (int) Input.mousePosition.x;
 			_New_Y = (int) Input.mousePosition.y;

@@ -170,6 +170,7 @@ namespace UnityEngine
 		public static Vector3 mousePosition;
 		public static bool GetButton(string buttonName) => held.Contains(buttonName);
 		public static bool GetKey(string name) => held.Contains(name);
+		public static bool GetMouseButton(int button) => held.Contains("mouse " + button);
 		// Down on the first frame that it is held.
 		public static bool GetKeyDown(string name) => held.Contains(name) && !before.Contains(name);
 		public static float GetAxisRaw(string axisName) => axes.GetValueOrDefault(axisName);

@@ -83,6 +83,9 @@ public class ExampleTests
 			Assert.InRange(example.player.transform.eulerAngles.y, 340, 359);
 			example.Frame("mouse=110,100");
 			Assert.InRange(example.player.transform.position.z, 0.07f, 0.09f);
+			// The finger is lifted: the pointer stays where it was, but the player stops.
+			example.Frame("");
+			Assert.InRange(example.player.transform.position.z, 0.07f, 0.09f);
 		}
 		finally
 		{
