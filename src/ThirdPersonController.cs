@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Random = UnityEngine.Random;
 
 
 [Serializable]
@@ -65,10 +64,6 @@ public class ThirdPersonController : MonoBehaviour
 	private float angleVelocity;
 	public float _V_Position_X;
 	public float _V_Position_Z;
-	
-	public ThirdPersonController()
-	{
-	}
 	
 	public virtual void _F_Reset_Camera()
 	{

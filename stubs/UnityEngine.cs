@@ -195,8 +195,4 @@ namespace UnityEngine
 		public static bool quit;
 		public static void Quit() => quit = true;
 	}
-
-	public static class Random
-	{
-	}
 }
