@@ -132,9 +132,6 @@ public class ThirdPersonController : MonoBehaviour
 	
 	public virtual void _F_TPS()
 	{
-		// Compared with jump so the "Fire2" button counts as input the same way as a horizontal
-		// key.
-		bool bk = true;
 		if (!cameraTransform && Camera.main)
 			cameraTransform = Camera.main.transform;
 		Vector3 forward = cameraTransform.TransformDirection(Vector3.forward);
@@ -148,14 +145,14 @@ public class ThirdPersonController : MonoBehaviour
 		// Any steering input while another camera is active brings back Camera_00 and clears the
 		// switch timer.
 		if (_V_Camera_Active != 0)
-			if (jump == bk || moveDir != 0)
+			if (jump || moveDir != 0)
 			{
 				_V_TimeOut_Camera = 0;
 				_F_Reset_Camera();
 				Camera_00.enabled = true;
 			}
 		float speed = 0;
-		if (jump == bk)
+		if (jump)
 			speed = 4.0f;
 		if (moveDir != 0)
 			speed = 4.0f;
@@ -186,18 +183,16 @@ public class ThirdPersonController : MonoBehaviour
 		// Forward weight 15 against a side weight of up to 2 keeps motion mostly forward; the sum
 		// is normalized, so speed sets the length.
 		moveDirection = (moveDir * right + 15 * forward).normalized;
-		var movement = moveDirection * speed + new Vector3(0, 0, 0);
+		var movement = moveDirection * speed;
 		movement *= Time.deltaTime;
-		var controller1 = GetComponent<CharacterController>();
-		collisionFlags = controller1.Move(movement);
+		collisionFlags = GetComponent<CharacterController>().Move(movement);
 		var horizontalMovement = movement;
 		horizontalMovement.y = 0;
 		// LookRotation on a near-zero vector is avoided; the heading is only updated when the step
 		// is long enough.
-		if (!(horizontalMovement.sqrMagnitude <= 0.001f))
+		if (horizontalMovement.sqrMagnitude > 0.001f)
 			transform.rotation = Quaternion.LookRotation(horizontalMovement);
-		var position = new Vector3();
-		position = transform.position;
+		var position = transform.position;
 		// The first frame's height is latched and reapplied every frame, so the character never
 		// leaves that y. A starting y of exactly zero is re-latched on each call.
 		if (_Ypos == 0)
@@ -212,9 +207,7 @@ public class ThirdPersonController : MonoBehaviour
 		// second.
 		var targetAngle = Mathf.SmoothDampAngle(originalTargetAngle, currentAngle, ref angleVelocity, snapSmoothLag, snapMaxSpeed);
 		var currentHeight = targetCenter.y + height;
-		var originalHeight = cameraTransform.position.y;
-		var yArm = originalHeight;
-		yArm = Mathf.SmoothDamp(yArm, currentHeight, ref heightVelocity, heightSmoothLag);
+		var yArm = Mathf.SmoothDamp(cameraTransform.position.y, currentHeight, ref heightVelocity, heightSmoothLag);
 		var currentRotation = Quaternion.Euler(0, targetAngle, 0);
 		cameraTransform.position = targetCenter;
 		// The camera sits distance units behind the eased heading; with distance 7 it is 7 units
@@ -224,8 +217,7 @@ public class ThirdPersonController : MonoBehaviour
 		// Only the height is smoothed; x and z snap straight to the orbit point.
 		cameraPosition.y = yArm;
 		cameraTransform.position = cameraPosition;
-		var lookAt = cameraTransform.position;
-		var lookAtTarget = targetCenter - lookAt;
+		var lookAtTarget = targetCenter - cameraTransform.position;
 		var rotation = Quaternion.LookRotation(new Vector3(lookAtTarget.x, 0, lookAtTarget.z));
 		var eulerAngles = Vector3.forward * distance + Vector3.down * height;
 		// Extra downward tilt from the forward/down vector (7, -3) pitches the camera at about 23
@@ -236,7 +228,6 @@ public class ThirdPersonController : MonoBehaviour
 		if (!jump)
 		{
 			position.x = _V_Position_X;
-			transform.position = position;
 			position.z = _V_Position_Z;
 			transform.position = position;
 		}
