@@ -140,19 +140,19 @@ public class ThirdPersonController : MonoBehaviour
 		Vector3 right = new Vector3(forward.z, 0, -forward.x);
 		_V_Position_X = transform.position.x;
 		_V_Position_Z = transform.position.z;
-		bool jump = Input.GetButton("Fire2");
+		bool moveForward = Input.GetButton("Fire2");
 		float moveDir = Input.GetAxisRaw("Horizontal");
 		// Any steering input while another camera is active brings back Camera_00 and clears the
 		// switch timer.
 		if (_V_Camera_Active != 0)
-			if (jump || moveDir != 0)
+			if (moveForward || moveDir != 0)
 			{
 				_V_TimeOut_Camera = 0;
 				_F_Reset_Camera();
 				Camera_00.enabled = true;
 			}
 		float speed = 0;
-		if (jump)
+		if (moveForward)
 			speed = 4.0f;
 		if (moveDir != 0)
 			speed = 4.0f;
@@ -177,7 +177,7 @@ public class ThirdPersonController : MonoBehaviour
 			if (_New_X > 96 && _New_X < 128 && _New_Y < 144 && _New_Y > 80)
 			{
 				speed = 4.0f;
-				jump = true;
+				moveForward = true;
 			}
 		}
 		// Forward weight 15 against a side weight of up to 2 keeps motion mostly forward; the sum
@@ -201,31 +201,31 @@ public class ThirdPersonController : MonoBehaviour
 		transform.position = position;
 		_target = transform;
 		var targetCenter = _target.position + centerOffset;
-		var originalTargetAngle = cameraTransform.eulerAngles.y;
-		var currentAngle = _target.eulerAngles.y;
+		var cameraAngle = cameraTransform.eulerAngles.y;
+		var targetAngle = _target.eulerAngles.y;
 		// The camera yaw eases toward the character's heading, limited to snapMaxSpeed degrees per
 		// second.
-		var targetAngle = Mathf.SmoothDampAngle(originalTargetAngle, currentAngle, ref angleVelocity, snapSmoothLag, snapMaxSpeed);
-		var currentHeight = targetCenter.y + height;
-		var yArm = Mathf.SmoothDamp(cameraTransform.position.y, currentHeight, ref heightVelocity, heightSmoothLag);
-		var currentRotation = Quaternion.Euler(0, targetAngle, 0);
+		var currentAngle = Mathf.SmoothDampAngle(cameraAngle, targetAngle, ref angleVelocity, snapSmoothLag, snapMaxSpeed);
+		var targetHeight = targetCenter.y + height;
+		var currentHeight = Mathf.SmoothDamp(cameraTransform.position.y, targetHeight, ref heightVelocity, heightSmoothLag);
+		var currentRotation = Quaternion.Euler(0, currentAngle, 0);
 		cameraTransform.position = targetCenter;
 		// The camera sits distance units behind the eased heading; with distance 7 it is 7 units
 		// back on the horizontal plane.
 		cameraTransform.position += currentRotation * Vector3.back * distance;
 		var cameraPosition = cameraTransform.position;
 		// Only the height is smoothed; x and z snap straight to the orbit point.
-		cameraPosition.y = yArm;
+		cameraPosition.y = currentHeight;
 		cameraTransform.position = cameraPosition;
 		var lookAtTarget = targetCenter - cameraTransform.position;
 		var rotation = Quaternion.LookRotation(new Vector3(lookAtTarget.x, 0, lookAtTarget.z));
-		var eulerAngles = Vector3.forward * distance + Vector3.down * height;
+		var tilt = Vector3.forward * distance + Vector3.down * height;
 		// Extra downward tilt from the forward/down vector (7, -3) pitches the camera at about 23
 		// degrees toward the target.
-		cameraTransform.rotation = rotation * Quaternion.LookRotation(eulerAngles);
+		cameraTransform.rotation = rotation * Quaternion.LookRotation(tilt);
 		// Without "Fire2" or the forward button, the position saved before Move is put back, so the
 		// character turns in place but does not travel.
-		if (!jump)
+		if (!moveForward)
 		{
 			position.x = _V_Position_X;
 			position.z = _V_Position_Z;
